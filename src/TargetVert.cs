@@ -1,0 +1,37 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TargetVert : MonoBehaviour
+{
+    public bool isFilled;
+    public GameObject clickSoundEffect;
+    public GameObject FilledEffect;
+    private void Start()
+    {
+        
+    }
+    private void Update()
+    {
+        
+    }
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        collision.attachedRigidbody.position = transform.position;
+        GetComponent<FixedJoint2D>().connectedBody = collision.attachedRigidbody;
+        Invoke("feufefuef", 0.5f);
+        var a = Instantiate(FilledEffect, transform.position, Quaternion.identity).GetComponent<ParticleSystem>().main;
+        a.startColor = ColorManager.Instance.currentPalette.color3;
+        Instantiate(clickSoundEffect);
+    }
+    void feufefuef() 
+    {
+        isFilled = true;
+    }
+    public IEnumerator ResetState() 
+    {
+        isFilled = false;
+        GetComponent<FixedJoint2D>().connectedBody = null;
+        yield return null;
+    }
+}
