@@ -22,7 +22,7 @@ public class MeshDrawer : MonoBehaviour
         {
             return;
         }
-        Mesh mesh = new Mesh();
+        Mesh mesh = GetComponent<MeshFilter>().mesh;
         Vector2[] uv = new Vector2[3];
         int[] triangles = new int[] { 0, 1, 2 };
         mesh.vertices = vertices;

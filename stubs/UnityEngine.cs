@@ -170,7 +170,7 @@ public class Mesh
 
 public class MeshFilter : Component
 {
-    public Mesh mesh;
+    public Mesh mesh = new Mesh();
 }
 
 public class LineRenderer : Component

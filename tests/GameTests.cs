@@ -148,8 +148,9 @@ public class GameTests
     [Fact]
     public void TheMeshFollowsTheHandlesAndTheOutlineTheTargets()
     {
+        var mesh = Program.Drawer.GetComponent<MeshFilter>().mesh;
         Drag(handles[1], empty);
-        Assert.Equal(handles.Select(h => h.position), Program.Drawer.GetComponent<MeshFilter>().mesh.vertices);
+        Assert.Equal(handles.Select(h => h.position), mesh.vertices);
         var outline = Program.Outline.GetComponent<LineRenderer>();
         float Gap() => Enumerable.Range(0, 3).Sum(i => Vector3.Distance(outline.positions[i], targets[i].position));
         var gap = Gap();
