@@ -13,7 +13,7 @@ public class GameManager : MonoBehaviour
     ChromaticAberration aberration;
     
     public float Damage;
-    bool gejmouvr;
+    bool isGameOver;
     public GameObject gameoverScreen;
     public TextMeshProUGUI FinalScoreText;
     public TextMeshProUGUI HighScoreText;
@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (gejmouvr)
+        if (isGameOver)
             return;
         
         timer -= Time.deltaTime + (score * 0.00007f);
@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
     }
     void GameOver() 
     {
-        gejmouvr = true;
+        isGameOver = true;
         scoreText.gameObject.SetActive(false);
         timerText.gameObject.SetActive(false);
         FinalScoreText.text = score.ToString();
@@ -77,9 +77,9 @@ public class GameManager : MonoBehaviour
     }
     public void NextRound(bool success=true) 
     {
-        if (gejmouvr) 
+        if (isGameOver) 
         {
-            gejmouvr = false;
+            isGameOver = false;
             scoreText.gameObject.SetActive(true);
             score = 0;
             Damage = 0;
