@@ -19,12 +19,12 @@ public class TargetVert : MonoBehaviour
     {
         collision.attachedRigidbody.position = transform.position;
         GetComponent<FixedJoint2D>().connectedBody = collision.attachedRigidbody;
-        Invoke("feufefuef", 0.5f);
+        Invoke("MarkFilled", 0.5f);
         var a = Instantiate(FilledEffect, transform.position, Quaternion.identity).GetComponent<ParticleSystem>().main;
         a.startColor = ColorManager.Instance.currentPalette.color3;
         Instantiate(clickSoundEffect);
     }
-    void feufefuef() 
+    void MarkFilled() 
     {
         isFilled = true;
     }
