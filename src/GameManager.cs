@@ -89,8 +89,8 @@ public class GameManager : MonoBehaviour
         else if (success) 
         {
             score += timer>5? 10:5;
-            var a = Instantiate(scoreEffect, scoreText.transform.position, Quaternion.identity).GetComponent<ParticleSystem>().main;
-            a.startColor = scoreText.color;
+            var main = Instantiate(scoreEffect, scoreText.transform.position, Quaternion.identity).GetComponent<ParticleSystem>().main;
+            main.startColor = scoreText.color;
             Instantiate(SFXplayer);
         }
         

@@ -20,8 +20,8 @@ public class TargetVert : MonoBehaviour
         collision.attachedRigidbody.position = transform.position;
         GetComponent<FixedJoint2D>().connectedBody = collision.attachedRigidbody;
         Invoke("MarkFilled", 0.5f);
-        var a = Instantiate(FilledEffect, transform.position, Quaternion.identity).GetComponent<ParticleSystem>().main;
-        a.startColor = ColorManager.Instance.currentPalette.color3;
+        var main = Instantiate(FilledEffect, transform.position, Quaternion.identity).GetComponent<ParticleSystem>().main;
+        main.startColor = ColorManager.Instance.currentPalette.color3;
         Instantiate(clickSoundEffect);
     }
     void MarkFilled() 
