@@ -27,10 +27,10 @@ public class TargetVerPositioner : MonoBehaviour
             float angle1 = Mathf.Abs(Vector3.Dot(dir1, dir2));
             float angle2 = Mathf.Abs(Vector3.Dot(dir1, dir3));
             float angle3 = Mathf.Abs(Vector3.Dot(dir2, dir3));
-            float minDis = Vector3.Distance(vertices[0].position, vertices[1].position) + Vector3.Distance(vertices[2].position, vertices[1].position) + Vector3.Distance(vertices[0].position, vertices[2].position);
-            if (angle1 < 0.93f && angle2 < 0.93f && angle3 < 0.93f && minDis>30)
+            float perimeter = Vector3.Distance(vertices[0].position, vertices[1].position) + Vector3.Distance(vertices[2].position, vertices[1].position) + Vector3.Distance(vertices[0].position, vertices[2].position);
+            if (angle1 < 0.93f && angle2 < 0.93f && angle3 < 0.93f && perimeter>30)
             {
-                print(angle1.ToString() + " " + angle2.ToString() + " " + angle3.ToString()+"   "+ minDis.ToString()+"   i: "+ i.ToString());
+                print(angle1.ToString() + " " + angle2.ToString() + " " + angle3.ToString()+"   "+ perimeter.ToString()+"   i: "+ i.ToString());
                 break;
             }
 
